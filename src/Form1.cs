@@ -44,6 +44,11 @@ namespace WinICD
             // Windows フォーム デザイナ サポートに必要です。
             InitializeComponent();
 
+            // The web reference's URL setting, when present, points the proxy at another server.
+            string url = System.Configuration.ConfigurationSettings.AppSettings["WinICD.icdws.ICD"];
+            if (url != null)
+                icd.Url = url;
+
             // Aligns the word and meaning boxes with the splitter once the designer layout is in
             // place.
             resize();

@@ -1,10 +1,42 @@
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
 namespace WinICD.Tests
 {
+    /// <summary>
+    /// The jobs of frmWinICD as Main builds it, against the ICD service stand-in that
+    /// winicd.sh starts (App.config points the proxy at it).
+    /// </summary>
     public class WinICDTests
     {
+        static T Get<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
+        static void Call(object o, string name, params object[] args)
+        {
+            o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
+        }
+
+        static void Search(frmWinICD form, string query)
+        {
+            Get<TextBox>(form, "tbQuery").Text = query;
+            Call(form, "btQuery_Click", form, System.EventArgs.Empty);
+        }
+
+        static string[] Items(ListBox list)
+        {
+            return list.Items.Cast<object>().Select(i => i.ToString()).ToArray();
+        }
+
+        static string[] Items(MenuItem menu)
+        {
+            return menu.MenuItems.Cast<MenuItem>().Select(i => i.Text).ToArray();
+        }
+
         [Fact]
         public void MainWindowHasItsMenus()
         {
@@ -12,6 +44,77 @@ namespace WinICD.Tests
                 Assert.Equal("WinICD", form.Text);
                 Assert.Equal("ファイル(&F)", form.Menu.MenuItems[0].Text);
                 Assert.Equal("ヘルプ(&H)", form.Menu.MenuItems[1].Text);
+            }
+        }
+
+        [Fact]
+        public void SearchListsHitsSorted()
+        {
+            using (frmWinICD form = new frmWinICD()) {
+                Search(form, "メモリ");
+                Assert.Equal(new[] { "キャッシュ (cache)", "メモリ (memory)", "仮想メモリ (virtual memory)" },
+                             Items(Get<ListBox>(form, "lbResult")));
+                Assert.Equal("3 words.", Get<StatusBar>(form, "statusBar1").Text);
+            }
+        }
+
+        [Fact]
+        public void SearchWithNoHitEmptiesList()
+        {
+            using (frmWinICD form = new frmWinICD()) {
+                Search(form, "メモリ");
+                Search(form, "存在しない語");
+                Assert.Empty(Get<ListBox>(form, "lbResult").Items);
+                Assert.Equal("word not found.", Get<StatusBar>(form, "statusBar1").Text);
+            }
+        }
+
+        [Fact]
+        public void ChoosingEntryShowsItAndItsMenus()
+        {
+            using (frmWinICD form = new frmWinICD()) {
+                ListBox lbResult = Get<ListBox>(form, "lbResult");
+                MenuItem mnuRef = Get<MenuItem>(form, "mnuRef"), mnuLink = Get<MenuItem>(form, "mnuLink");
+                Search(form, "角");
+                Assert.Equal(new[] { "全角", "半角" }, Items(lbResult));
+
+                lbResult.SelectedIndex = 1;
+                Assert.Equal("半角", Get<TextBox>(form, "tbWord").Text);
+                Assert.StartsWith("全角文字の半分の幅", Get<TextBox>(form, "tbMeanig").Text);
+                Assert.Equal(new[] { "全角", "バイト" }, Items(mnuRef));
+                Assert.Equal(new[] { "文字コード表" }, Items(mnuLink));
+                Assert.True(mnuRef.Enabled && mnuLink.Enabled && Get<MenuItem>(form, "mnuICD").Enabled);
+
+                lbResult.SelectedIndex = 0;
+                Assert.Equal("全角", Get<TextBox>(form, "tbWord").Text);
+                Assert.Empty(mnuRef.MenuItems);
+                Assert.False(mnuRef.Enabled || mnuLink.Enabled);
+            }
+        }
+
+        [Fact]
+        public void RelatedTermOpensThatTerm()
+        {
+            using (frmWinICD form = new frmWinICD()) {
+                Search(form, "メモリ");
+                Get<ListBox>(form, "lbResult").SelectedIndex = 2;
+                MenuItem mnuRef = Get<MenuItem>(form, "mnuRef");
+                mnuRef.MenuItems[1].PerformClick();
+                Assert.Equal("OS", Get<TextBox>(form, "tbWord").Text);
+                Assert.Equal(new[] { "CPU", "仮想メモリ" }, Items(mnuRef));
+            }
+        }
+
+        [Fact]
+        public void ProxyFullTextSearchEnumWordsAndAsyncCall()
+        {
+            using (frmWinICD form = new frmWinICD()) {
+                icdws.ICD icd = Get<icdws.ICD>(form, "icd");
+                Assert.Equal(new[] { "vmemory" }, icd.FullTextSearch("OSが").Select(w => w.id));
+                Assert.Equal(8, icd.EnumWords().Length);
+                icdws.ITEM item = icd.EndGetItemById(icd.BeginGetItemById("cpu", null, null));
+                Assert.Equal("Central Processing Unit", item.word.english);
+                Assert.Equal(2, item.links.Length);
             }
         }
     }
