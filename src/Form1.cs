@@ -296,9 +296,7 @@ namespace WinICD
                 }
                 // With exactly one hit its meaning is shown at once, without waiting for a click.
                 if (result.Length == 1) {
-                    icdws.ITEM item = icd.GetItemById(result[0].id);
-                    tbMeanig.Text   = item.meaning;
-                    tbWord.Text     = item.word.title;
+                    openWord(result[0]);
                     statusBar1.Text = "1 word.";
                 } else
                     statusBar1.Text = result.Length + " words.";

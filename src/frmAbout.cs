@@ -94,13 +94,12 @@ namespace WinICD
     #endregion
 
         /// <summary>
-        /// Disposing the modal form ends ShowDialog and releases its controls. This works because
-        /// the caller never reuses the instance.
+        /// Closing the modal form ends ShowDialog and enables the main window again.
         /// </summary>
         private void btOK_Click(object sender, System.EventArgs e)
         {
             // With btOK as AcceptButton, Enter closes the dialog through this handler too.
-            Dispose();
+            Close();
         }
     }
 }

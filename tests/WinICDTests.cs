@@ -1,5 +1,9 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -24,7 +28,7 @@ namespace WinICD.Tests
         static void Search(frmWinICD form, string query)
         {
             Get<TextBox>(form, "tbQuery").Text = query;
-            Call(form, "btQuery_Click", form, System.EventArgs.Empty);
+            Call(form, "btQuery_Click", form, EventArgs.Empty);
         }
 
         static string[] Items(ListBox list)
@@ -115,6 +119,109 @@ namespace WinICD.Tests
                 icdws.ITEM item = icd.EndGetItemById(icd.BeginGetItemById("cpu", null, null));
                 Assert.Equal("Central Processing Unit", item.word.english);
                 Assert.Equal(2, item.links.Length);
+            }
+        }
+
+        [Fact]
+        public void OneHitSearchOpensThatWord()
+        {
+            using (frmWinICD form = new frmWinICD()) {
+                Search(form, "メモリ");
+                Get<ListBox>(form, "lbResult").SelectedIndex = 1;
+                Search(form, "仮想");
+                Assert.Equal("仮想メモリ", Get<TextBox>(form, "tbWord").Text);
+                Assert.StartsWith("ハードディスクなど", Get<TextBox>(form, "tbMeanig").Text);
+                Assert.Equal("1 word.", Get<StatusBar>(form, "statusBar1").Text);
+                Assert.Equal(new[] { "メモリ", "OS" }, Items(Get<MenuItem>(form, "mnuRef")));
+                Assert.False(Get<MenuItem>(form, "mnuLink").Enabled);
+                Assert.Equal("http://www.icd-service.example/icd1.0/word/vmemory.html", Get<icdws.ITEM>(form, "cur").url);
+            }
+        }
+
+        [Fact]
+        public void VersionDialogClosesAndMainWindowIsEnabledAgain()
+        {
+            // Mono keeps a modal dialog's owner disabled in its own window state.
+            MethodInfo isEnabled = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI")
+                .GetMethod("IsEnabled", BindingFlags.Static | BindingFlags.NonPublic);
+            using (frmWinICD form = new frmWinICD()) {
+                form.Show();
+                foreach (bool enter in new[] { false, true }) {
+                    frmAbout about = null;
+                    System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+                    timer.Interval = 300;
+                    timer.Tick += delegate {
+                        timer.Stop();
+                        about = Application.OpenForms.OfType<frmAbout>().Single();
+                        if (enter)
+                            Call(about, "ProcessDialogKey", Keys.Enter);
+                        else
+                            Get<Button>(about, "btOK").PerformClick();
+                    };
+                    timer.Start();
+                    Get<MenuItem>(form, "mnuVersion").PerformClick();
+                    Assert.NotNull(about);
+                    Assert.True((bool)isEnabled.Invoke(null, new object[] { form.Handle }));
+                }
+            }
+        }
+
+        [Fact]
+        public void ExitMenuEndsMessageLoop()
+        {
+            Thread main = new Thread(delegate() {
+                using (frmWinICD form = new frmWinICD()) {
+                    form.Load += delegate { Get<MenuItem>(form, "mnuExit").PerformClick(); };
+                    Application.Run(form);
+                }
+            });
+            main.Start();
+            Assert.True(main.Join(30000));
+        }
+
+        [Fact]
+        public void WordAndMeaningFollowSplitterAndWindowSize()
+        {
+            using (frmWinICD form = new frmWinICD()) {
+                form.Show();
+                Splitter splitter = Get<Splitter>(form, "splitter1");
+                splitter.SplitPosition = 300;
+                AssertRightOfSplitter(form, splitter);
+                form.ClientSize = new Size(800, 500);
+                AssertRightOfSplitter(form, splitter);
+            }
+        }
+
+        static void AssertRightOfSplitter(frmWinICD form, Splitter splitter)
+        {
+            foreach (TextBox box in new[] { Get<TextBox>(form, "tbWord"), Get<TextBox>(form, "tbMeanig") }) {
+                Assert.Equal(splitter.Right, box.Left);
+                Assert.Equal(form.ClientSize.Width, box.Right);
+            }
+        }
+
+        [Fact]
+        public void OnlyHttpAddressesReachTheShell()
+        {
+            using (frmWinICD form = new frmWinICD()) {
+                FieldInfo cur = typeof(frmWinICD).GetField("cur", BindingFlags.NonPublic | BindingFlags.Instance);
+                icdws.ITEM item = new icdws.ITEM();
+                icdws.WEBPAGE page = new icdws.WEBPAGE();
+                page.title = "link";
+                cur.SetValue(form, item);
+                MenuItem mnuICD = Get<MenuItem>(form, "mnuICD");
+                MenuItem link = (MenuItem)Activator.CreateInstance(typeof(frmWinICD).Assembly.GetType("WinICD.WebpageMenu"), page);
+                foreach (string url in new[] { "file:///bin/sh", "/bin/sh", "javascript:alert(1)", "word/cpu.html" }) {
+                    item.url = page.url = url;
+                    // Each would throw here, had it reached Process.Start.
+                    mnuICD.PerformClick();
+                    link.PerformClick();
+                }
+                // This Mono's Process.Start fails for every URL, which shows that an http address
+                // reaches it.
+                item.url = page.url = "http://www.example.com/";
+                Assert.Throws<Win32Exception>(() => mnuICD.PerformClick());
+                Assert.Throws<Win32Exception>(() => link.PerformClick());
             }
         }
     }
